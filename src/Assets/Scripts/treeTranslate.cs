@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class treeTranslate : MonoBehaviour {
+    Transform thisTransform;
+	// Use this for initialization
+	void Start () {
+        thisTransform = transform;
+	}
+    void OnBecameInvisible()
+    {
+        Destroy(gameObject);
+    }
+	// Update is called once per frame
+	void Update () {
+        thisTransform.Translate(staticSpeed.scrollingSpeed * Time.deltaTime);
+	}
+}

@@ -1,0 +1,18 @@
+namespace GoogleMobileAds.Api
+{    
+    public interface IInAppPurchaseHandler
+    {
+        void OnInAppPurchaseFinished(IInAppPurchaseResult result);
+
+        bool IsValidPurchase(string sku);
+
+        string AndroidPublicKey { get; }
+    }
+              
+    public interface IInAppPurchaseResult
+    {
+        void FinishPurchase();
+
+        string ProductId { get; }
+    }
+}

@@ -1,0 +1,11 @@
+using GoogleMobileAds.Api;
+
+namespace GoogleMobileAds.Common
+{
+    interface IInAppPurchaseListener
+    {
+        void FireOnInAppPurchaseFinished(IInAppPurchaseResult result);
+
+        bool FireIsValidPurchase(string sku);
+    }
+}
