@@ -399,7 +399,7 @@ public class player : MonoBehaviour
                 powerUIbackGroundMaterial.SetColor("_TintColor", powerColor[0]);
                 break;
             case 1: powerMat.mainTexture = shuriken;
-                powerUIbackGroundMaterial.SetColor("_TintColor", powerColor[2]);
+                powerUIbackGroundMaterial.SetColor("_TintColor", powerColor[1]);
                 break;
             case 2: powerMat.mainTexture = squirrel;
                 powerUIbackGroundMaterial.SetColor("_TintColor",powerColor[2]);

@@ -5,7 +5,7 @@ public class staticSpeed : MonoBehaviour {
     public static Vector3 scrollingSpeed = new Vector3(0f,-30f,0f);
 	// Use this for initialization
 	void Start () {
-	
+        scrollingSpeed = new Vector3(0f, -30f, 0f);
 	}
 	
 	// Update is called once per frame
