@@ -8,7 +8,6 @@ public static class Program
 {
     public static void Main()
     {
-        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         Start();
         Print();
         string line;
@@ -23,6 +22,7 @@ public static class Program
 
     public static void Start()
     {
+        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         Engine.buildLevel = name => { if (name == "Game") BuildGame(); };
         Engine.LoadLevel("Game");
     }
@@ -110,12 +110,13 @@ public static class Program
         gameEndMenu end = menu.AddComponent<gameEndMenu>();
         end.bestScoreTxtMesh = Make("best", 0f, 8f, 1f, 1f, null).AddComponent<TextMesh>();
         end.currentScoreTxtMesh = Make("heightResult", 0f, 6f, 1f, 1f, null).AddComponent<TextMesh>();
-        foreach (string button in new[] { "play", "Menu", "leader" })
+        string[] buttons = { "play", "Menu", "leader" };
+        for (int i = 0; i < 3; i++)
         {
-            GameObject collider = new GameObject(button);
-            collider.transform.position = new Vector3(-6f + 6f * Array.IndexOf(new[] { "play", "Menu", "leader" }, button), 2f, -1f);
-            collider.transform.localScale = new Vector3(4f, 2f, 1f);
-            collider.AddComponent<Collider>();
+            GameObject button = new GameObject(buttons[i]);
+            button.transform.position = new Vector3(-6f + 6f * i, 2f, -1f);
+            button.transform.localScale = new Vector3(4f, 2f, 1f);
+            button.AddComponent<Collider>();
         }
 
         GameObject ninja = Make("ninja", -10f, -8f, 8f, -5.81f, "run0");

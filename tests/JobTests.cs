@@ -8,7 +8,7 @@ using Xunit;
 
 public class JobTests
 {
-    protected readonly StringWriter log = new StringWriter();
+    readonly StringWriter log = new StringWriter();
 
     public JobTests()
     {
@@ -16,27 +16,27 @@ public class JobTests
         Program.Start();
     }
 
-    protected static GameObject Find(string name)
+    static GameObject Find(string name)
     {
         return Engine.objects.Find(o => o.name == name);
     }
 
-    protected static player Ninja { get { return Find("ninja").GetComponent<player>(); } }
+    static player Ninja { get { return Find("ninja").GetComponent<player>(); } }
 
-    protected static void Run(params string[] commands)
+    static void Run(params string[] commands)
     {
         foreach (string command in commands)
             Assert.True(Program.Run(command));
     }
 
-    protected static void JumpAt(string name)
+    static void JumpAt(string name)
     {
         for (int frame = 0; frame < 500 && Find(name).transform.position.y > 0f; frame++)
             Run("wait 0.02");
         Run("space");
     }
 
-    protected static string Texture(string name)
+    static string TextureName(string name)
     {
         return Find(name).GetComponent<Renderer>().material.mainTexture.name;
     }
@@ -49,10 +49,10 @@ public class JobTests
         Assert.Equal(-8f, Ninja.transform.localScale.x);
         Assert.True(Ninja.jumpAudio.isPlaying);
         Run("wait 0.1");
-        Assert.StartsWith("jump", Texture("ninja"));
+        Assert.StartsWith("jump", TextureName("ninja"));
         Run("wait 0.5");
         Assert.Equal(10f, Ninja.transform.position.x);
-        Assert.StartsWith("run", Texture("ninja"));
+        Assert.StartsWith("run", TextureName("ninja"));
     }
 
     [Fact]
@@ -86,7 +86,7 @@ public class JobTests
     {
         Run("wait 1");
         Assert.Equal(0, player.health);
-        Assert.StartsWith("fall", Texture("ninja"));
+        Assert.StartsWith("fall", TextureName("ninja"));
         Assert.True(Ninja.GetComponent<Animation>()["leftToDie"].time > 0f);
         Assert.True(Ninja.GetComponent<Rigidbody>().velocity.x > 0f);
         Assert.Equal(20f, staticSpeed.scrollingSpeed.y);
@@ -106,7 +106,7 @@ public class JobTests
         Assert.Null(Find("ninjaShuriken"));
         Assert.NotNull(Find("shieldBurst"));
         Assert.True(Ninja.slashAudio.isPlaying);
-        Assert.Equal("shuriken", Texture("powerIcon"));
+        Assert.Equal("shuriken", TextureName("powerIcon"));
         Assert.Equal(Ninja.powerColor[1], Ninja.powerUIbackGroundMaterial.properties["_TintColor"]);
         Assert.Equal(new[] { true, false, false }, Array.ConvertAll(Ninja.powerRenderers, r => r.enabled));
         Run("wait 1");
@@ -164,10 +164,10 @@ public class JobTests
         Assert.InRange(squaril.position.x, -6f, 6f);
         Assert.Equal(new Vector3(-16f, -16f, -5f), shuriken.GetComponent<shurikenEnemy>().target);
         float x = squaril.position.x, shurikenX = shuriken.position.x, spin = shuriken.eulerAngles.z;
-        string texture = Texture("squaril");
+        string texture = TextureName("squaril");
         Run("wait 0.1");
         Assert.NotEqual(x, squaril.position.x);
-        Assert.NotEqual(texture, Texture("squaril"));
+        Assert.NotEqual(texture, TextureName("squaril"));
         Assert.True(shuriken.position.x < shurikenX && shuriken.eulerAngles.z > spin);
         Run("wait 1");
         x = squaril.position.x;
@@ -227,12 +227,12 @@ public class JobTests
     {
         powerDisplayer display = Find("powerIcon").GetComponent<powerDisplayer>();
         display.setTextureBasedOnID(0);
-        Assert.Equal("bird", Texture("powerIcon"));
+        Assert.Equal("bird", TextureName("powerIcon"));
         display.setTextureBasedOnID(1);
-        Assert.Equal("shuriken", Texture("powerIcon"));
+        Assert.Equal("shuriken", TextureName("powerIcon"));
         display.setTextureBasedOnID(2);
         display.setTextureBasedOnID(3);
-        Assert.Equal("squirrel", Texture("powerIcon"));
+        Assert.Equal("squirrel", TextureName("powerIcon"));
     }
 
     [Fact]

@@ -33,7 +33,7 @@ namespace UnityEngine
     public class GameObject : Object
     {
         public string tag = "Untagged";
-        public List<Component> components = new List<Component>();
+        internal List<Component> components = new List<Component>();
         internal float destroyTime = float.MaxValue;
 
         public GameObject(string name)
@@ -239,19 +239,14 @@ namespace UnityEngine
 
         public Ray ScreenPointToRay(Vector3 position)
         {
-            return new Ray(new Vector3(position.x, position.y, transform.position.z), new Vector3(0f, 0f, 1f));
+            return new Ray { origin = new Vector3(position.x, position.y, transform.position.z) };
         }
     }
 
+    // Every ray looks along z, from the camera into the level.
     public struct Ray
     {
-        public Vector3 origin, direction;
-
-        public Ray(Vector3 origin, Vector3 direction)
-        {
-            this.origin = origin;
-            this.direction = direction;
-        }
+        public Vector3 origin;
     }
 
     public struct RaycastHit
