@@ -105,8 +105,7 @@ public static class Program
             item.backGround = item.backGroundRender.transform;
         }
 
-        GameObject menu = new GameObject("playAgainMenu");
-        Engine.objects.Remove(menu);
+        GameObject menu = Prefab("playAgainMenu");
         gameEndMenu end = menu.AddComponent<gameEndMenu>();
         end.bestScoreTxtMesh = Make("best", 0f, 8f, 1f, 1f, null).AddComponent<TextMesh>();
         end.currentScoreTxtMesh = Make("heightResult", 0f, 6f, 1f, 1f, null).AddComponent<TextMesh>();
