@@ -60,11 +60,13 @@ namespace UnityEngine
             }
             Triggers();
             Camera camera = Camera.main;
-            foreach (GameObject o in objects.Where(o => o.GetComponent<Renderer>() != null).ToList())
+            Vector3 view = camera == null ? new Vector3() : new Vector3(camera.orthographicSize * camera.aspect * 2f, camera.orthographicSize * 2f, 0f);
+            foreach (GameObject o in objects.ToList())
             {
                 Renderer renderer = o.GetComponent<Renderer>();
-                bool seen = camera != null && Overlap(o.transform, camera.transform.position,
-                    new Vector3(camera.orthographicSize * camera.aspect * 2f, camera.orthographicSize * 2f, 0f));
+                if (renderer == null)
+                    continue;
+                bool seen = camera != null && Overlap(o.transform, camera.transform.position, view);
                 if (renderer.isVisible && !seen)
                     Send(o, "OnBecameInvisible");
                 renderer.isVisible = seen;

@@ -312,7 +312,7 @@ namespace UnityEngine
 
     public class Animation : Behaviour
     {
-        public Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
+        Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
         AnimationState playing;
         float fromX;
 
