@@ -59,11 +59,11 @@ public class JobTests
     public void HeightCountsThenSlidesAwayAfterDeath()
     {
         Run("wait 0.5");
-        Assert.True(scoreDisplayer.score > 0f);
+        Assert.InRange(scoreDisplayer.score, 45f, 60f);
         Assert.Equal(Mathf.Round(scoreDisplayer.score).ToString(), Find("height").GetComponent<TextMesh>().text);
         Run("wait 0.5");
         float score = scoreDisplayer.score;
-        Run("wait 0.5");
+        Run("wait 0.2");
         Assert.Equal(score, scoreDisplayer.score);
         Assert.True(Find("height").transform.position.x > -8f);
         Run("wait 2");

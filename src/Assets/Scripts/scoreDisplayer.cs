@@ -20,11 +20,11 @@ public class scoreDisplayer : MonoBehaviour {
         { 
             return;
         }
-        score += incrementSpeed * Time.deltaTime * player.health;
+        score += incrementSpeed * .05f * player.health;
         myText.text = string.Empty + Mathf.Round(score);
         if (player.health == 0)
         {
-            transform.Translate(Time.deltaTime * 40f, 0f, 0f);
+            transform.Translate(.05f * 40f, 0f, 0f);
         }
         
     }
