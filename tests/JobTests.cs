@@ -213,6 +213,8 @@ public class JobTests
     {
         Run("wait 0.02");
         Assert.Contains("banner ca-app-pub-XXXXXXXXXXXXXXXX/BANNER_AD_UNIT_ID 355x50 at Bottom loaded", log.ToString());
+        Run("wait 2.5", "click -6 2");
+        Assert.Contains("BANNER_AD_UNIT_ID 355x50 at Bottom destroyed", log.ToString());
     }
 
     [Fact]
@@ -220,6 +222,8 @@ public class JobTests
     {
         Run("wait 0.5");
         Assert.Single(Regex.Matches(log.ToString(), "interstitial .*INTERSTITIAL_AD_UNIT_ID shown"));
+        Run("wait 2", "click -6 2");
+        Assert.Contains("INTERSTITIAL_AD_UNIT_ID destroyed", log.ToString());
     }
 
     [Fact]

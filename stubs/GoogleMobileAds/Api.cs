@@ -38,6 +38,11 @@ namespace GoogleMobileAds.Api
         {
             client.LoadAd(request);
         }
+
+        public void Destroy()
+        {
+            client.DestroyBannerView();
+        }
     }
 
     public class InterstitialAd
@@ -62,6 +67,11 @@ namespace GoogleMobileAds.Api
         public void Show()
         {
             client.ShowInterstitial();
+        }
+
+        public void Destroy()
+        {
+            client.DestroyInterstitial();
         }
     }
 }

@@ -16,6 +16,8 @@ namespace UnityEngine
 
         public static void LoadLevel(string name)
         {
+            foreach (MonoBehaviour script in objects.SelectMany(o => o.components).OfType<MonoBehaviour>().Where(s => s.started).ToList())
+                Call(script, "OnDestroy");
             objects.Clear();
             invokes.Clear();
             touching.Clear();

@@ -16,6 +16,10 @@ public class ikalnAdmobInterstitial : MonoBehaviour
             interstitial.Show();
         }
 	}
+    void OnDestroy()
+    {
+        interstitial.Destroy();
+    }
     private void RequestInterstitial()
     {
               string AD_UNIT_ID = "ca-app-pub-XXXXXXXXXXXXXXXX/INTERSTITIAL_AD_UNIT_ID";

@@ -7,6 +7,7 @@ public class iklanAdmobBanner : MonoBehaviour {
 
 
     private AdSize adSize = new AdSize(355, 50);
+    private BannerView bannerView;
 
 	// Use this for initialization
 	void Start () {
@@ -18,13 +19,18 @@ public class iklanAdmobBanner : MonoBehaviour {
 	
 	}
 
+    void OnDestroy()
+    {
+        bannerView.Destroy();
+    }
+
 
     private void RequestBanner()
     {
         string AD_UNIT_ID = "ca-app-pub-XXXXXXXXXXXXXXXX/BANNER_AD_UNIT_ID";
 
         // Create a 355x50 banner at the bottom of the screen.
-        BannerView bannerView = new BannerView(AD_UNIT_ID, adSize, AdPosition.Bottom);
+        bannerView = new BannerView(AD_UNIT_ID, adSize, AdPosition.Bottom);
         AdRequest request = new AdRequest.Builder().Build();
 
         bannerView.LoadAd(request);
