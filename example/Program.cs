@@ -80,7 +80,7 @@ public static class Program
         height.AddComponent<scoreDisplayer>().incrementSpeed = 100f;
         GameObject ads = new GameObject("ads");
         ads.AddComponent<iklanAdmobBanner>();
-        ads.AddComponent<ikalnAdmobInterstitial>();
+        ads.AddComponent<iklanAdmobInterstitial>();
 
         Texture bird = new Texture { name = "bird" }, shuriken = new Texture { name = "shuriken" }, squirrel = new Texture { name = "squirrel" };
         GameObject icon = Make("powerIcon", 2f, 14f, 1.5f, 1.5f, null);

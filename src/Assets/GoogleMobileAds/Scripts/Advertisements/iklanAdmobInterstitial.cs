@@ -1,7 +1,7 @@
 using UnityEngine;
 using GoogleMobileAds;
 using GoogleMobileAds.Api;
-public class ikalnAdmobInterstitial : MonoBehaviour
+public class iklanAdmobInterstitial : MonoBehaviour
 {
 
 	void Start ()
