@@ -369,7 +369,7 @@ public class player : MonoBehaviour
         health = 0;//so the sounds stop also
         if (!isDied)
         {
-            GameObject lastMenu =  Instantiate(playAgainMenu) as GameObject;
+            Instantiate(playAgainMenu);
         }
         isDied = true;
     }
